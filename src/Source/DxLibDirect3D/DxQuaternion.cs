@@ -1,0 +1,74 @@
+using System;
+
+namespace DxLibDirect3D
+{
+	public class DxQuaternion : IDisposable
+	{
+		unsafe D3DXQUATERNION* m_pQuaternion;
+
+		IntPtr pOutQuaternion;
+
+		public unsafe DxQuaternion()
+		{
+			m_pQuaternion = (D3DXQUATERNION*)Module1.@new(16u);
+			IntPtr intPtr = (pOutQuaternion = new IntPtr(m_pQuaternion));
+		}
+
+		unsafe ~DxQuaternion()
+		{
+			D3DXQUATERNION* ptr = m_pQuaternion;
+			if (ptr != null)
+			{
+				Module1.delete(ptr);
+			}
+			m_pQuaternion = null;
+		}
+
+		private unsafe void freemem()
+		{
+			D3DXQUATERNION* ptr = m_pQuaternion;
+			if (ptr != null)
+			{
+				Module1.delete(ptr);
+			}
+			m_pQuaternion = null;
+		}
+
+		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected virtual unsafe void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				D3DXQUATERNION* ptr = m_pQuaternion;
+				if (ptr != null)
+				{
+					Module1.delete(ptr);
+				}
+				m_pQuaternion = null;
+				return;
+			}
+			freemem();
+		}
+
+		public unsafe void RotationMatrix(IntPtr pMatrix)
+		{
+			D3DXMATRIX* pM = (D3DXMATRIX*)pMatrix.ToPointer();
+			Module1.D3DXQuaternionRotationMatrix(m_pQuaternion, pM);
+		}
+
+		public unsafe void Slerp(IntPtr pQutStart, IntPtr pQutEnd, float t)
+		{
+			D3DXQUATERNION* pQ = (D3DXQUATERNION*)pQutStart.ToPointer();
+			D3DXQUATERNION* pQ2 = (D3DXQUATERNION*)pQutEnd.ToPointer();
+			Module1.D3DXQuaternionSlerp(m_pQuaternion, pQ, pQ2, t);
+		}
+
+		public IntPtr PtrOutQuaternion => pOutQuaternion;
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}

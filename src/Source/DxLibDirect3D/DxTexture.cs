@@ -1,0 +1,45 @@
+using System;
+
+namespace DxLibDirect3D
+{
+	public partial class DxTexture : IDisposable
+	{
+		IntPtr m_pOutTexture;
+
+		unsafe IDirect3DDevice9* m_pd3dDevice;
+
+		unsafe IDirect3DTexture9* m_pTexture;
+
+		int m_nTextureWidth;
+
+		int m_nTextureHeight;
+
+		~DxTexture()
+		{
+			Dispose(false);
+		}
+
+		public IntPtr PtrOutTexture => m_pOutTexture;
+
+		public int nWidth => m_nTextureWidth;
+
+		public int nHeight => m_nTextureHeight;
+
+		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				DestroyTexture();
+				return;
+			}
+			freemem();
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}

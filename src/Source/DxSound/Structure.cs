@@ -1,0 +1,54 @@
+using System;
+
+namespace DxSound
+{
+	public class WaveFormat
+	{
+		public int AverageBytesPerSecond;
+
+		public short BitsPerSample;
+
+		public short BlockAlign;
+
+		public short Channels;
+
+		public WaveFormatTag FormatTag;
+
+		public int SamplesPerSecond;
+	}
+
+	public class BufferPositionNotify
+	{
+		public IntPtr EventNotifyHandle;
+
+		public int Offset;
+	}
+
+	public class BufferDescription
+	{
+		public readonly WaveFormat Format = new WaveFormat();
+
+		public bool ControlVolume;
+
+		public bool ControlPan;
+
+		public bool ControlPositionNotify;
+
+		public bool CanGetCurrentPosition;
+
+		public bool GlobalFocus;
+
+		public int BufferBytes;
+
+		public BufferDescription(WaveFormat wf)
+		{
+			WaveFormat format = Format;
+			format.FormatTag = wf.FormatTag;
+			format.SamplesPerSecond = wf.SamplesPerSecond;
+			format.BitsPerSample = wf.BitsPerSample;
+			format.Channels = wf.Channels;
+			format.BlockAlign = wf.BlockAlign;
+			format.AverageBytesPerSecond = wf.AverageBytesPerSecond;
+		}
+	}
+}
