@@ -51,6 +51,14 @@ namespace DxLibDirect3D
         {
             get { return this.m_nVetexTypeSize; }
         }
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        protected virtual unsafe void Dispose(bool bDisposing)
+        {
+            if (m_pVertexBuffer != null)
+                m_pVertexBuffer->Release();
+            m_pVertexBuffer = null;
+        }
+
         public void Dispose()
         {
             Dispose(true);
@@ -81,6 +89,14 @@ namespace DxLibDirect3D
         public int nIndexTypeSize
         {
             get { return m_nIndexTypeSize; }
+        }
+
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        protected virtual unsafe void Dispose(bool bDisposing)
+        {
+            if (m_pIndexBuffer != null)
+                m_pIndexBuffer->Release();
+            m_pIndexBuffer = null;
         }
 
         public void Dispose()

@@ -53,6 +53,21 @@ namespace DxLibDirect3D
             }
         }
         
+        unsafe void CleanUpDirect3D()
+        {
+            if (m_pd3dDevice != null)
+                m_pd3dDevice->Release();
+            m_pd3dDevice = null;
+            if (m_pD3D != null)
+                m_pD3D->Release();
+            m_pD3D = null;
+        }
+
+        void FinalizeDirect3D()
+        {
+            CleanUpDirect3D();
+        }
+
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
         {

@@ -16,6 +16,14 @@ namespace DxLibDirect3D9
             }
         }
 
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        protected virtual unsafe void Dispose(bool bDisposing)
+        {
+            if (m_pD3D != null)
+                m_pD3D->Release();
+            m_pD3D = null;
+        }
+
         public void Dispose()
         {
             Dispose(true);

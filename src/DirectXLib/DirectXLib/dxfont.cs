@@ -32,6 +32,14 @@ namespace DxLibDirect3D
             }
         }
 
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        protected virtual unsafe void Dispose(bool bDisposing)
+        {
+            if (m_pFont != null)
+                m_pFont->Release();
+            m_pFont = null;
+        }
+
         public void Dispose()
         {
             Dispose(true);

@@ -92,6 +92,27 @@ namespace DxInput
             Dispose(false);
         }
 
+        unsafe void InitDirectInput()
+        {
+            m_pDi = Module1.DirectInput8Create();
+        }
+
+        unsafe void InitDirectInput(Guid deviceGuid)
+        {
+            InitDirectInput();
+            m_pDiDevice = m_pDi->CreateDevice(deviceGuid);
+        }
+
+        unsafe void CleanUpDirectInput()
+        {
+            if (m_pDiDevice != null)
+                m_pDiDevice->Release();
+            m_pDiDevice = null;
+            if (m_pDi != null)
+                m_pDi->Release();
+            m_pDi = null;
+        }
+
 
         /// <summary>
         /// Gets a pointer to the underlying DirectInputDevice8 COM object.
@@ -140,6 +161,10 @@ namespace DxInput
             Dispose(true);
             GC.SuppressFinalize(this);
         }
+    }
+
+    public class InputException : Exception
+    {
     }
 
     public class NotAcquiredException : InputException

@@ -6,6 +6,13 @@ using DxLibDirect3D9;
 
 namespace DxLibDirect3D
 {
+    public enum LightType
+    {
+        Point = 1,
+        Spot = 2,
+        Directional = 3
+    }
+
     /// <summary>
     /// Used to create a light source effect.
     /// </summary>
@@ -14,6 +21,13 @@ namespace DxLibDirect3D
     {
         unsafe _D3DLIGHT9* m_pLight;
         IntPtr m_pOutLight;
+
+        public unsafe DxLight()
+        {
+            m_pLight = (_D3DLIGHT9*)Module1.@new(104u);
+            m_pOutLight = (IntPtr)m_pLight;
+        }
+
         ~DxLight()
         {
             this.Dispose(false);

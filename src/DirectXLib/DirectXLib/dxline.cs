@@ -32,6 +32,14 @@ namespace DxLibDirect3D
             }
         }
 
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        protected virtual unsafe void Dispose(bool bDisposing)
+        {
+            if (m_pLine != null)
+                m_pLine->Release();
+            m_pLine = null;
+        }
+
         public void Dispose()
         {
             Dispose(true);

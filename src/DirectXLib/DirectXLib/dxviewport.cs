@@ -11,6 +11,13 @@ namespace DxLibDirect3D
     {
         unsafe _D3DVIEWPORT9*	m_pViewport;
         System.IntPtr m_pOutViewport;
+
+        public unsafe DxViewport()
+        {
+            m_pViewport = (_D3DVIEWPORT9*)Module1.@new(24u);
+            m_pOutViewport = (System.IntPtr)m_pViewport;
+        }
+
         ~DxViewport()
         {
             this.Dispose(false);

@@ -8,6 +8,12 @@ namespace DxLibDirect3D
 
 		IntPtr m_pOutMaterial;
 
+		public unsafe DxMaterial()
+		{
+			m_pMaterial = (_D3DMATERIAL9*)Module1.@new(68u);
+			m_pOutMaterial = new IntPtr(m_pMaterial);
+		}
+
 		unsafe ~DxMaterial()
 		{
 			_D3DMATERIAL9* ptr = m_pMaterial;

@@ -15,6 +15,12 @@ namespace DxLibDirect3D
 
 		List<string> m_lstTexureNames;
 
+		public unsafe DxMesh()
+		{
+			m_dwNumMaterials = (uint*)Module1.@new(4u);
+			m_lstTexureNames = new List<string>();
+		}
+
 		~DxMesh()
 		{
 			Dispose(false);
@@ -39,6 +45,17 @@ namespace DxLibDirect3D
 			{
 				lstTexureNames.Clear();
 			}
+		}
+
+		private unsafe void DestroyMesh()
+		{
+			ID3DXMesh* ptr = m_pMesh;
+			if (ptr != null)
+			{
+				ptr->Release();
+			}
+			m_pMesh = null;
+			freemem();
 		}
 
 		public unsafe IntPtr GetMaterialPtr(int Num)

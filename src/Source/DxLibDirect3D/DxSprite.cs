@@ -24,6 +24,17 @@ namespace DxLibDirect3D
 			}
 		}
 
+		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected virtual unsafe void Dispose(bool disposing)
+		{
+			ID3DXSprite* ptr = m_pSprite;
+			if (ptr != null)
+			{
+				ptr->Release();
+			}
+			m_pSprite = null;
+		}
+
 		public void Dispose()
 		{
 			Dispose(true);

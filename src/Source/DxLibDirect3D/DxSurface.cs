@@ -28,6 +28,17 @@ namespace DxLibDirect3D
 			}
 		}
 
+		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected virtual unsafe void Dispose(bool disposing)
+		{
+			IDirect3DSurface9* ptr = m_pSurface;
+			if (ptr != null)
+			{
+				ptr->Release();
+			}
+			m_pSurface = null;
+		}
+
 		public void Dispose()
 		{
 			Dispose(true);

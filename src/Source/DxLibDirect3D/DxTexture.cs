@@ -19,6 +19,21 @@ namespace DxLibDirect3D
 			Dispose(false);
 		}
 
+		private void DestroyTexture()
+		{
+			freemem();
+		}
+
+		private unsafe void freemem()
+		{
+			IDirect3DTexture9* ptr = m_pTexture;
+			if (ptr != null)
+			{
+				ptr->Release();
+			}
+			m_pTexture = null;
+		}
+
 		public IntPtr PtrOutTexture => m_pOutTexture;
 
 		public int nWidth => m_nTextureWidth;

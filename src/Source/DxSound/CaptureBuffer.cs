@@ -11,7 +11,28 @@ namespace DxSound
 			InitCaptureBuffer(desc, parent);
 		}
 
+		private unsafe void InitCaptureBuffer(CaptureBufferDescription desc, Capture parent)
+		{
+			WAVEFORMATEX format = desc.Format.ToWaveFormatEx();
+			DSCBUFFERDESC dscbd = default(DSCBUFFERDESC);
+			dscbd.dwBufferBytes = (uint)desc.BufferBytes;
+			dscbd.lpwfxFormat = &format;
+			IDirectSoundCapture* pDsCapture = (IDirectSoundCapture*)parent.DsCapture.ToPointer();
+			m_pDsCapBuffer = pDsCapture->CreateCaptureBuffer(&dscbd);
+		}
+
 		public unsafe IntPtr DsCapBuffer => new IntPtr(m_pDsCapBuffer);
+
+		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected virtual unsafe void Dispose(bool disposing)
+		{
+			IDirectSoundCaptureBuffer* ptr = m_pDsCapBuffer;
+			if (ptr != null)
+			{
+				ptr->Release();
+			}
+			m_pDsCapBuffer = null;
+		}
 
 		public void Dispose()
 		{

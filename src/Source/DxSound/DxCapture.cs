@@ -11,7 +11,23 @@ namespace DxSound
 			InitCapture();
 		}
 
+		private unsafe void InitCapture()
+		{
+			m_pDsCapture = Module1.DirectSoundCaptureCreate8();
+		}
+
 		public unsafe IntPtr DsCapture => new IntPtr(m_pDsCapture);
+
+		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected virtual unsafe void Dispose(bool disposing)
+		{
+			IDirectSoundCapture* ptr = m_pDsCapture;
+			if (ptr != null)
+			{
+				ptr->Release();
+			}
+			m_pDsCapture = null;
+		}
 
 		public void Dispose()
 		{

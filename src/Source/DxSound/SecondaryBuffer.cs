@@ -11,7 +11,48 @@ namespace DxSound
 			InitSecondaryBuffer(desc, parent);
 		}
 
+		private unsafe void InitSecondaryBuffer(BufferDescription desc, Device parent)
+		{
+			WAVEFORMATEX format = desc.Format.ToWaveFormatEx();
+			DSBUFFERDESC dsbd = default(DSBUFFERDESC);
+			dsbd.dwBufferBytes = (uint)desc.BufferBytes;
+			dsbd.lpwfxFormat = &format;
+			if (desc.ControlPan)
+			{
+				dsbd.dwFlags |= 0x40u;
+			}
+			if (desc.ControlVolume)
+			{
+				dsbd.dwFlags |= 0x80u;
+			}
+			if (desc.ControlPositionNotify)
+			{
+				dsbd.dwFlags |= 0x100u;
+			}
+			if (desc.GlobalFocus)
+			{
+				dsbd.dwFlags |= 0x8000u;
+			}
+			if (desc.CanGetCurrentPosition)
+			{
+				dsbd.dwFlags |= 0x10000u;
+			}
+			IDirectSound8* pDSound = (IDirectSound8*)parent.DSound.ToPointer();
+			m_pDsBuffer = pDSound->CreateSoundBuffer(&dsbd);
+		}
+
 		public unsafe IntPtr DsBuffer => new IntPtr(m_pDsBuffer);
+
+		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+		protected virtual unsafe void Dispose(bool disposing)
+		{
+			IDirectSoundBuffer* ptr = m_pDsBuffer;
+			if (ptr != null)
+			{
+				ptr->Release();
+			}
+			m_pDsBuffer = null;
+		}
 
 		public void Dispose()
 		{

@@ -2,6 +2,11 @@ using System;
 
 namespace DxSound
 {
+	public enum WaveFormatTag
+	{
+		Pcm = 1
+	}
+
 	public class WaveFormat
 	{
 		public int AverageBytesPerSecond;
@@ -15,6 +20,18 @@ namespace DxSound
 		public WaveFormatTag FormatTag;
 
 		public int SamplesPerSecond;
+
+		internal WAVEFORMATEX ToWaveFormatEx()
+		{
+			WAVEFORMATEX format = default(WAVEFORMATEX);
+			format.wFormatTag = (ushort)FormatTag;
+			format.nChannels = (ushort)Channels;
+			format.nSamplesPerSec = (uint)SamplesPerSecond;
+			format.nAvgBytesPerSec = (uint)AverageBytesPerSecond;
+			format.nBlockAlign = (ushort)BlockAlign;
+			format.wBitsPerSample = (ushort)BitsPerSample;
+			return format;
+		}
 	}
 
 	public class BufferPositionNotify
