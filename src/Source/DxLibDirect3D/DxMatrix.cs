@@ -17,7 +17,7 @@ namespace DxLibDirect3D
 				*(pBuffer - 1) = offset;
 			}
 			m_pMatrix = (_D3DXMATRIXA16*)pBuffer;
-			IntPtr intPtr = (pOutMatrix = new IntPtr(m_pMatrix));
+			pOutMatrix = new IntPtr(m_pMatrix);
 		}
 
 		unsafe ~DxMatrix()

@@ -11,7 +11,7 @@ namespace DxLibDirect3D
 		public unsafe DxPlane()
 		{
 			m_pPlane = (D3DXPLANE*)Module1.@new(16u);
-			IntPtr intPtr = (pOutPlane = new IntPtr(m_pPlane));
+			pOutPlane = new IntPtr(m_pPlane);
 		}
 
 		unsafe ~DxPlane()

@@ -11,7 +11,7 @@ namespace DxLibDirect3D
 		public unsafe DxQuaternion()
 		{
 			m_pQuaternion = (D3DXQUATERNION*)Module1.@new(16u);
-			IntPtr intPtr = (pOutQuaternion = new IntPtr(m_pQuaternion));
+			pOutQuaternion = new IntPtr(m_pQuaternion);
 		}
 
 		unsafe ~DxQuaternion()

@@ -10,14 +10,12 @@ namespace DxSound
 
 		public unsafe Notify(CaptureBuffer cb)
 		{
-			IntPtr intPtr = cb.DsCapBuffer;
-			m_pDsCapBuffer = (IDirectSoundCaptureBuffer*)intPtr.ToPointer();
+			m_pDsCapBuffer = (IDirectSoundCaptureBuffer*)cb.DsCapBuffer.ToPointer();
 		}
 
 		public unsafe Notify(SecondaryBuffer sb)
 		{
-			IntPtr intPtr = sb.DsBuffer;
-			m_pDsBuffer = (IDirectSoundBuffer*)intPtr.ToPointer();
+			m_pDsBuffer = (IDirectSoundBuffer*)sb.DsBuffer.ToPointer();
 		}
 
 		private void freemem()
@@ -35,14 +33,12 @@ namespace DxSound
 
 		private unsafe void InitNotify(CaptureBuffer cb)
 		{
-			IntPtr intPtr = cb.DsCapBuffer;
-			m_pDsCapBuffer = (IDirectSoundCaptureBuffer*)intPtr.ToPointer();
+			m_pDsCapBuffer = (IDirectSoundCaptureBuffer*)cb.DsCapBuffer.ToPointer();
 		}
 
 		private unsafe void InitNotify(SecondaryBuffer sb)
 		{
-			IntPtr intPtr = sb.DsBuffer;
-			m_pDsBuffer = (IDirectSoundBuffer*)intPtr.ToPointer();
+			m_pDsBuffer = (IDirectSoundBuffer*)sb.DsBuffer.ToPointer();
 		}
 
 		public void Dispose()

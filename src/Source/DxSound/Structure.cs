@@ -59,13 +59,12 @@ namespace DxSound
 
 		public BufferDescription(WaveFormat wf)
 		{
-			WaveFormat format = Format;
-			format.FormatTag = wf.FormatTag;
-			format.SamplesPerSecond = wf.SamplesPerSecond;
-			format.BitsPerSample = wf.BitsPerSample;
-			format.Channels = wf.Channels;
-			format.BlockAlign = wf.BlockAlign;
-			format.AverageBytesPerSecond = wf.AverageBytesPerSecond;
+			Format.FormatTag = wf.FormatTag;
+			Format.SamplesPerSecond = wf.SamplesPerSecond;
+			Format.BitsPerSample = wf.BitsPerSample;
+			Format.Channels = wf.Channels;
+			Format.BlockAlign = wf.BlockAlign;
+			Format.AverageBytesPerSecond = wf.AverageBytesPerSecond;
 		}
 	}
 }
