@@ -16,20 +16,18 @@ namespace DxLibDirect3D
 
 		unsafe ~DxMaterial()
 		{
-			_D3DMATERIAL9* ptr = m_pMaterial;
-			if (ptr != null)
+			if (m_pMaterial != null)
 			{
-				Module1.delete(ptr);
+				Module1.delete(m_pMaterial);
 			}
 			m_pMaterial = null;
 		}
 
 		private unsafe void freemem()
 		{
-			_D3DMATERIAL9* ptr = m_pMaterial;
-			if (ptr != null)
+			if (m_pMaterial != null)
 			{
-				Module1.delete(ptr);
+				Module1.delete(m_pMaterial);
 			}
 			m_pMaterial = null;
 		}
@@ -39,10 +37,9 @@ namespace DxLibDirect3D
 		{
 			if (disposing)
 			{
-				_D3DMATERIAL9* ptr = m_pMaterial;
-				if (ptr != null)
+				if (m_pMaterial != null)
 				{
-					Module1.delete(ptr);
+					Module1.delete(m_pMaterial);
 				}
 				m_pMaterial = null;
 				return;

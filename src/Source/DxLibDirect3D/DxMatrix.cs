@@ -22,20 +22,18 @@ namespace DxLibDirect3D
 
 		unsafe ~DxMatrix()
 		{
-			_D3DXMATRIXA16* ptr = m_pMatrix;
-			if (ptr != null)
+			if (m_pMatrix != null)
 			{
-				Module1.delete((byte*)ptr - *((byte*)ptr - 1));
+				Module1.delete((byte*)m_pMatrix - *((byte*)m_pMatrix - 1));
 			}
 			m_pMatrix = null;
 		}
 
 		private unsafe void freemem()
 		{
-			_D3DXMATRIXA16* ptr = m_pMatrix;
-			if (ptr != null)
+			if (m_pMatrix != null)
 			{
-				Module1.delete((byte*)ptr - *((byte*)ptr - 1));
+				Module1.delete((byte*)m_pMatrix - *((byte*)m_pMatrix - 1));
 			}
 			m_pMatrix = null;
 		}
@@ -45,10 +43,9 @@ namespace DxLibDirect3D
 		{
 			if (disposing)
 			{
-				_D3DXMATRIXA16* ptr = m_pMatrix;
-				if (ptr != null)
+				if (m_pMatrix != null)
 				{
-					Module1.delete((byte*)ptr - *((byte*)ptr - 1));
+					Module1.delete((byte*)m_pMatrix - *((byte*)m_pMatrix - 1));
 				}
 				m_pMatrix = null;
 				return;

@@ -28,31 +28,27 @@ namespace DxLibDirect3D
 
 		private unsafe void freemem()
 		{
-			uint* ptr = m_dwNumMaterials;
-			if (ptr != null)
+			if (m_dwNumMaterials != null)
 			{
-				Module1.delete(ptr);
+				Module1.delete(m_dwNumMaterials);
 			}
 			m_dwNumMaterials = null;
-			_D3DMATERIAL9* ptr2 = m_pMeshMaterials;
-			if (ptr2 != null)
+			if (m_pMeshMaterials != null)
 			{
-				Module1.delete(ptr2);
+				Module1.delete(m_pMeshMaterials);
 			}
 			m_pMeshMaterials = null;
-			List<string> lstTexureNames = m_lstTexureNames;
-			if (lstTexureNames != null)
+			if (m_lstTexureNames != null)
 			{
-				lstTexureNames.Clear();
+				m_lstTexureNames.Clear();
 			}
 		}
 
 		private unsafe void DestroyMesh()
 		{
-			ID3DXMesh* ptr = m_pMesh;
-			if (ptr != null)
+			if (m_pMesh != null)
 			{
-				ptr->Release();
+				m_pMesh->Release();
 			}
 			m_pMesh = null;
 			freemem();

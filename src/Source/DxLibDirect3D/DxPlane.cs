@@ -16,20 +16,18 @@ namespace DxLibDirect3D
 
 		unsafe ~DxPlane()
 		{
-			D3DXPLANE* ptr = m_pPlane;
-			if (ptr != null)
+			if (m_pPlane != null)
 			{
-				Module1.delete((void*)ptr);
+				Module1.delete(m_pPlane);
 			}
 			m_pPlane = null;
 		}
 
 		private unsafe void freemem()
 		{
-			D3DXPLANE* ptr = m_pPlane;
-			if (ptr != null)
+			if (m_pPlane != null)
 			{
-				Module1.delete((void*)ptr);
+				Module1.delete(m_pPlane);
 			}
 			m_pPlane = null;
 		}
@@ -39,10 +37,9 @@ namespace DxLibDirect3D
 		{
 			if (disposing)
 			{
-				D3DXPLANE* ptr = m_pPlane;
-				if (ptr != null)
+				if (m_pPlane != null)
 				{
-					Module1.delete((void*)ptr);
+					Module1.delete(m_pPlane);
 				}
 				m_pPlane = null;
 				return;

@@ -16,20 +16,18 @@ namespace DxLibDirect3D
 
 		unsafe ~DxQuaternion()
 		{
-			D3DXQUATERNION* ptr = m_pQuaternion;
-			if (ptr != null)
+			if (m_pQuaternion != null)
 			{
-				Module1.delete(ptr);
+				Module1.delete(m_pQuaternion);
 			}
 			m_pQuaternion = null;
 		}
 
 		private unsafe void freemem()
 		{
-			D3DXQUATERNION* ptr = m_pQuaternion;
-			if (ptr != null)
+			if (m_pQuaternion != null)
 			{
-				Module1.delete(ptr);
+				Module1.delete(m_pQuaternion);
 			}
 			m_pQuaternion = null;
 		}
@@ -39,10 +37,9 @@ namespace DxLibDirect3D
 		{
 			if (disposing)
 			{
-				D3DXQUATERNION* ptr = m_pQuaternion;
-				if (ptr != null)
+				if (m_pQuaternion != null)
 				{
-					Module1.delete(ptr);
+					Module1.delete(m_pQuaternion);
 				}
 				m_pQuaternion = null;
 				return;

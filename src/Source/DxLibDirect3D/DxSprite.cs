@@ -27,10 +27,9 @@ namespace DxLibDirect3D
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 		protected virtual unsafe void Dispose(bool disposing)
 		{
-			ID3DXSprite* ptr = m_pSprite;
-			if (ptr != null)
+			if (m_pSprite != null)
 			{
-				ptr->Release();
+				m_pSprite->Release();
 			}
 			m_pSprite = null;
 		}

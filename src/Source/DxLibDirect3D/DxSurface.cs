@@ -31,10 +31,9 @@ namespace DxLibDirect3D
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 		protected virtual unsafe void Dispose(bool disposing)
 		{
-			IDirect3DSurface9* ptr = m_pSurface;
-			if (ptr != null)
+			if (m_pSurface != null)
 			{
-				ptr->Release();
+				m_pSurface->Release();
 			}
 			m_pSurface = null;
 		}

@@ -26,10 +26,9 @@ namespace DxLibDirect3D
 
 		private unsafe void freemem()
 		{
-			IDirect3DTexture9* ptr = m_pTexture;
-			if (ptr != null)
+			if (m_pTexture != null)
 			{
-				ptr->Release();
+				m_pTexture->Release();
 			}
 			m_pTexture = null;
 		}

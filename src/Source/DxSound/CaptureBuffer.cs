@@ -26,10 +26,9 @@ namespace DxSound
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 		protected virtual unsafe void Dispose(bool disposing)
 		{
-			IDirectSoundCaptureBuffer* ptr = m_pDsCapBuffer;
-			if (ptr != null)
+			if (m_pDsCapBuffer != null)
 			{
-				ptr->Release();
+				m_pDsCapBuffer->Release();
 			}
 			m_pDsCapBuffer = null;
 		}

@@ -21,10 +21,9 @@ namespace DxSound
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 		protected virtual unsafe void Dispose(bool disposing)
 		{
-			IDirectSoundCapture* ptr = m_pDsCapture;
-			if (ptr != null)
+			if (m_pDsCapture != null)
 			{
-				ptr->Release();
+				m_pDsCapture->Release();
 			}
 			m_pDsCapture = null;
 		}

@@ -16,10 +16,9 @@ namespace DxSound
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 		protected virtual unsafe void Dispose(bool disposing)
 		{
-			IDirectSound8* ptr = m_pDSound;
-			if (ptr != null)
+			if (m_pDSound != null)
 			{
-				ptr->Release();
+				m_pDSound->Release();
 			}
 			m_pDSound = null;
 		}

@@ -46,10 +46,9 @@ namespace DxSound
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 		protected virtual unsafe void Dispose(bool disposing)
 		{
-			IDirectSoundBuffer* ptr = m_pDsBuffer;
-			if (ptr != null)
+			if (m_pDsBuffer != null)
 			{
-				ptr->Release();
+				m_pDsBuffer->Release();
 			}
 			m_pDsBuffer = null;
 		}
