@@ -41,7 +41,7 @@ namespace DxLibDirect3D
         unsafe void Dispose__finalizer([MarshalAs(UnmanagedType.U1)] bool bDisposing)
         {
             if (m_pLight != null)
-                Module1.delete((void*)m_pLight);
+                Module1.delete(m_pLight);
             m_pLight = null;
         }
 
@@ -94,7 +94,7 @@ namespace DxLibDirect3D
             if (bDisposing)
             {
                 if (m_pLight != null)
-                    Module1.delete((void*)m_pLight);
+                    Module1.delete(m_pLight);
                 m_pLight = null;
             }
             else

@@ -40,14 +40,14 @@ namespace DxLibDirect3D
         unsafe void _Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
         {
             if ( m_pVetor2 != null)
-                Module1.delete((void*)m_pVetor2);
+                Module1.delete(m_pVetor2);
             m_pVetor2 = null;
         }
 
         unsafe void Dispose__finalizer([MarshalAs(UnmanagedType.U1)] bool bDisposing)
         {
             if (m_pVetor2 != null)
-                Module1.delete((void*)m_pVetor2);
+                Module1.delete(m_pVetor2);
             m_pVetor2 = null;
         }
 

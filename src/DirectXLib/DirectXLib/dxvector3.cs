@@ -36,14 +36,14 @@ namespace DxLibDirect3D
         unsafe void _Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
         {
             if (m_pVetor3 != null)
-                Module1.delete((void*)m_pVetor3);
+                Module1.delete(m_pVetor3);
             m_pVetor3 = null;
         }
 
         unsafe void Dispose__finalizer([MarshalAs(UnmanagedType.U1)] bool bDisposing)
         {
             if (m_pVetor3 != null)
-                Module1.delete((void*)m_pVetor3);
+                Module1.delete(m_pVetor3);
             m_pVetor3 = null;
         }
 

@@ -26,14 +26,14 @@ namespace DxLibDirect3D
         unsafe void _Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
         {
             if (m_pViewport != null)
-                Module1.delete((void*)m_pViewport);
+                Module1.delete(m_pViewport);
             m_pViewport = null;
         }
         
         unsafe void Dispose__finalizer([MarshalAs(UnmanagedType.U1)] bool bDisposing)
         {
             if (m_pViewport != null)
-                Module1.delete((void*)m_pViewport);
+                Module1.delete(m_pViewport);
             m_pViewport = null;
         }
 
