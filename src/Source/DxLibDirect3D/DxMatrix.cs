@@ -67,18 +67,18 @@ namespace DxLibDirect3D
 
 		public unsafe IntPtr Multiply(IntPtr pM1, IntPtr pM2)
 		{
-			_D3DXMATRIXA16* pM3 = (_D3DXMATRIXA16*)pM1.ToPointer();
-			_D3DXMATRIXA16* pM4 = (_D3DXMATRIXA16*)pM2.ToPointer();
-			Module1.D3DXMatrixMultiply((D3DXMATRIX*)m_pMatrix, (D3DXMATRIX*)pM3, (D3DXMATRIX*)pM4);
+			D3DXMATRIX* pMatrix1 = (D3DXMATRIX*)pM1.ToPointer();
+			D3DXMATRIX* pMatrix2 = (D3DXMATRIX*)pM2.ToPointer();
+			Module1.D3DXMatrixMultiply((D3DXMATRIX*)m_pMatrix, pMatrix1, pMatrix2);
 			return new IntPtr(m_pMatrix);
 		}
 
 		public unsafe IntPtr LookAtLH(IntPtr pEye, IntPtr pLookat, IntPtr pUpVec)
 		{
-			D3DXVECTOR3* pEye2 = (D3DXVECTOR3*)pEye.ToPointer();
+			D3DXVECTOR3* pEyePt = (D3DXVECTOR3*)pEye.ToPointer();
 			D3DXVECTOR3* pLookatPt = (D3DXVECTOR3*)pLookat.ToPointer();
 			D3DXVECTOR3* pUp = (D3DXVECTOR3*)pUpVec.ToPointer();
-			Module1.D3DXMatrixLookAtLH((D3DXMATRIX*)m_pMatrix, pEye2, pLookatPt, pUp);
+			Module1.D3DXMatrixLookAtLH((D3DXMATRIX*)m_pMatrix, pEyePt, pLookatPt, pUp);
 			return new IntPtr(m_pMatrix);
 		}
 
@@ -102,40 +102,23 @@ namespace DxLibDirect3D
 
 		public unsafe void CopyMatrix(IntPtr pMatSrc)
 		{
-			_D3DXMATRIXA16* ptr = (_D3DXMATRIXA16*)pMatSrc.ToPointer();
-			_D3DXMATRIXA16* ptr2 = m_pMatrix;
-			float num = ((float*)ptr)[0];
-			*(float*)ptr2 = num;
-			float num2 = ((float*)ptr)[1];
-			*(float*)((byte*)ptr2 + 4) = num2;
-			float num3 = ((float*)ptr)[2];
-			*(float*)((byte*)ptr2 + 8) = num3;
-			float num4 = ((float*)ptr)[3];
-			*(float*)((byte*)ptr2 + 12) = num4;
-			float num5 = ((float*)ptr)[4];
-			*(float*)((byte*)ptr2 + 16) = num5;
-			float num6 = ((float*)ptr)[5];
-			*(float*)((byte*)ptr2 + 20) = num6;
-			float num7 = ((float*)ptr)[6];
-			*(float*)((byte*)ptr2 + 24) = num7;
-			float num8 = ((float*)ptr)[7];
-			*(float*)((byte*)ptr2 + 28) = num8;
-			float num9 = ((float*)ptr)[8];
-			*(float*)((byte*)ptr2 + 32) = num9;
-			float num10 = ((float*)ptr)[9];
-			*(float*)((byte*)ptr2 + 36) = num10;
-			float num11 = ((float*)ptr)[10];
-			*(float*)((byte*)ptr2 + 40) = num11;
-			float num12 = ((float*)ptr)[11];
-			*(float*)((byte*)ptr2 + 44) = num12;
-			float num13 = ((float*)ptr)[12];
-			*(float*)((byte*)ptr2 + 48) = num13;
-			float num14 = ((float*)ptr)[13];
-			*(float*)((byte*)ptr2 + 52) = num14;
-			float num15 = ((float*)ptr)[14];
-			*(float*)((byte*)ptr2 + 56) = num15;
-			float num16 = ((float*)ptr)[15];
-			*(float*)((byte*)ptr2 + 60) = num16;
+			float* pSrc = (float*)pMatSrc.ToPointer();
+			*(float*)m_pMatrix = pSrc[0];
+			*(float*)((byte*)m_pMatrix + 4) = pSrc[1];
+			*(float*)((byte*)m_pMatrix + 8) = pSrc[2];
+			*(float*)((byte*)m_pMatrix + 12) = pSrc[3];
+			*(float*)((byte*)m_pMatrix + 16) = pSrc[4];
+			*(float*)((byte*)m_pMatrix + 20) = pSrc[5];
+			*(float*)((byte*)m_pMatrix + 24) = pSrc[6];
+			*(float*)((byte*)m_pMatrix + 28) = pSrc[7];
+			*(float*)((byte*)m_pMatrix + 32) = pSrc[8];
+			*(float*)((byte*)m_pMatrix + 36) = pSrc[9];
+			*(float*)((byte*)m_pMatrix + 40) = pSrc[10];
+			*(float*)((byte*)m_pMatrix + 44) = pSrc[11];
+			*(float*)((byte*)m_pMatrix + 48) = pSrc[12];
+			*(float*)((byte*)m_pMatrix + 52) = pSrc[13];
+			*(float*)((byte*)m_pMatrix + 56) = pSrc[14];
+			*(float*)((byte*)m_pMatrix + 60) = pSrc[15];
 		}
 
 		public unsafe void RotationX(float fX)
