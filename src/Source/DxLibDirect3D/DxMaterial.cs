@@ -58,9 +58,8 @@ namespace DxLibDirect3D
 		public unsafe void SetDiffuseColor(float A, float R, float G, float B)
 		{
 			*(float*)((byte*)m_pMaterial + 12) = A;
-			_D3DMATERIAL9* ptr = m_pMaterial;
-			*(float*)ptr = R;
-			*(float*)((byte*)ptr + 4) = G;
+			*(float*)m_pMaterial = R;
+			*(float*)((byte*)m_pMaterial + 4) = G;
 			*(float*)((byte*)m_pMaterial + 8) = B;
 		}
 

@@ -58,20 +58,18 @@ namespace DxLibDirect3D
 		{
 			if ((uint)Num < *m_dwNumMaterials)
 			{
-				_D3DMATERIAL9* result = m_pMeshMaterials + Num;
-				return new IntPtr(result);
+				return new IntPtr(m_pMeshMaterials + Num);
 			}
 			return IntPtr.Zero;
 		}
 
 		public string GetTextureNameString(int Num)
 		{
-			string result = "";
 			if (Num >= 0 && Num < m_lstTexureNames.Count)
 			{
 				return m_lstTexureNames[Num];
 			}
-			return result;
+			return "";
 		}
 
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]

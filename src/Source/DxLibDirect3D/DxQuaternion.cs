@@ -55,9 +55,9 @@ namespace DxLibDirect3D
 
 		public unsafe void Slerp(IntPtr pQutStart, IntPtr pQutEnd, float t)
 		{
-			D3DXQUATERNION* pQ = (D3DXQUATERNION*)pQutStart.ToPointer();
-			D3DXQUATERNION* pQ2 = (D3DXQUATERNION*)pQutEnd.ToPointer();
-			Module1.D3DXQuaternionSlerp(m_pQuaternion, pQ, pQ2, t);
+			D3DXQUATERNION* pStart = (D3DXQUATERNION*)pQutStart.ToPointer();
+			D3DXQUATERNION* pEnd = (D3DXQUATERNION*)pQutEnd.ToPointer();
+			Module1.D3DXQuaternionSlerp(m_pQuaternion, pStart, pEnd, t);
 		}
 
 		public IntPtr PtrOutQuaternion => pOutQuaternion;
